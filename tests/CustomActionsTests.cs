@@ -47,10 +47,11 @@ public class CustomActionsTests
     [Fact]
     public void WrongInputIsReported()
     {
-        Session blank = Verify("", " ", "secret", ActionResult.Success);
-        Assert.Equal("No", blank["AI_USER_EXISTS"]);
-        Assert.Equal("No", blank["AI_USER_VALID_PASSWORD"]);
-        Assert.Equal("No", Verify(".", "bob", "secret", ActionResult.Success)["AI_USER_EXISTS"]);
+        foreach (Session session in new[] { Verify("", " ", "secret", ActionResult.Success), Verify(".", "bob", "secret", ActionResult.Success) })
+        {
+            Assert.Equal("No", session["AI_USER_EXISTS"]);
+            Assert.Equal("No", session["AI_USER_VALID_PASSWORD"]);
+        }
         Assert.Equal("No", Verify(".", "alice", "Secret", ActionResult.Success)["AI_USER_VALID_PASSWORD"]);
     }
 

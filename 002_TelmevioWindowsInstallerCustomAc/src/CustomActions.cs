@@ -50,11 +50,13 @@ namespace Telmevio.WindowsInstaller.CustomActions
                     {
                         session.Log("User {0} not found.", userName);
                         session["AI_USER_EXISTS"] = "No";
+                        session["AI_USER_VALID_PASSWORD"] = "No";
                         return ActionResult.Success;
                     }
                     if (!context.ValidateCredentials(userName, userPassword))
                     {
                         session.Log("Invalid user crendetials for user {0}", userName);
+                        session["AI_USER_EXISTS"] = "Yes";
                         session["AI_USER_VALID_PASSWORD"] = "No";
                         return ActionResult.Success;
                     }
